@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using Finkit.ManicTime.Common.Win32.COM;
 using ManicTime.Client.Tracker.EventTracking.Publishers.ApplicationTracking;
 using ManicTime.Client.Tracker.Win.EventTracking.Publishers.ApplicationTracking.Handlers.DocumentTracking;
@@ -24,6 +25,18 @@ namespace Plugins.AutoDeskInventor
         protected override bool CheckForProcess(ApplicationInfo application)
         {
             return application.ProcessName.Contains("Inventor", StringComparison.OrdinalIgnoreCase);
+        }
+
+        protected override DocumentInfo GetDocumentInfo(ApplicationInfo application)
+        {
+            try
+            {
+                return _cache[application.WindowTitle] = getInventorInfo();
+            }
+            catch (COMException ex) when ((uint)ex.ErrorCode == RPC_E_SERVERCALL_RETRYLATER)
+            {
+                return _cache.GetValueOrDefault(application.WindowTitle);
+            }
         }
 
 
