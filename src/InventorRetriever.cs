@@ -42,7 +42,6 @@ namespace Plugins.AutoDeskInventor
 
         private DocumentInfo getInventorInfo()
         {
-            DocumentInfo ret = null;
             dynamic inventor = null;
             try
             {
@@ -65,7 +64,7 @@ namespace Plugins.AutoDeskInventor
                 info.DocumentPath = path;
                 info.DocumentType = "Inventor";
 
-                ret = info;
+                return info;
             }
             finally
             {
@@ -76,7 +75,6 @@ namespace Plugins.AutoDeskInventor
                     Marshal.ReleaseComObject(inventor);
                 }
             }
-            return ret;
         }
         private readonly Dictionary<string, DocumentInfo> _cache = new Dictionary<string, DocumentInfo>();
     }
